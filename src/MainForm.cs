@@ -727,7 +727,7 @@ namespace drareria
 						bool agcEn = uc_meas1.doAutoAGC();
 						bool usePowerMode = uc_step1.UsePowerMode();
 						UserControl_meas.OutputDataType value = uc_meas1.OutputType();
-						flowMeterSettings.SetMeasSettings(agcEn, value, FlowMeterClass.a.TT, usePowerMode);
+						flowMeterSettings.SetMeasSettings(agcEn, value, FlowMeterClass.shiftType.TT, usePowerMode);
 						pgProgress.Value = 100;
 						uc_final.UpdateUC();
 					}
@@ -772,7 +772,7 @@ namespace drareria
 						bool usePowerMode = uc_step1.UsePowerMode();
 						
 						UserControl_meas.OutputDataType value = uc_meas2.OutputType();
-						flowMeterSettings.SetMeasSettings(agcEn, value, FlowMeterClass.a.shiftPath, usePowerMode);
+						flowMeterSettings.SetMeasSettings(agcEn, value, FlowMeterClass.shiftType.shiftPath, usePowerMode);
 						pgProgress.Value = 100;
 						uc_final.UpdateUC();
 					}
@@ -818,7 +818,7 @@ namespace drareria
 						bool usePowerMode = uc_step1.UsePowerMode();
 						
 						UserControl_meas.OutputDataType value = uc_meas3.OutputType();
-						flowMeterSettings.SetMeasSettings(agcEn, value, FlowMeterClass.a.shiftPol, usePowerMode);
+						flowMeterSettings.SetMeasSettings(agcEn, value, FlowMeterClass.shiftType.shiftPol, usePowerMode);
 						pgProgress.Value = 100;
 						uc_final.UpdateUC();
 					}
@@ -961,14 +961,14 @@ namespace drareria
 		public void ZeroFlowClick(Object sender, EventArgs e){
 			uc_final.whichMeas = 8;
 			//Configure the meter to zeroflow paramters
-			FlowMeterClass.a measType = (FlowMeterClass.a) (uc_step1.GetSelectedIndex() + 1);
+			FlowMeterClass.shiftType measType = (FlowMeterClass.shiftType) (uc_step1.GetSelectedIndex() + 1);
 			
 			gbZeroFlow.Visible = false;
 			UserControl_meas.OutputDataType outputType = UserControl_meas.OutputDataType.RAWDATA;
 			pgProgress.Value = 0;
 			bool usePowerMode = uc_step1.UsePowerMode();
 			switch(measType){
-				case FlowMeterClass.a.TT:
+				case FlowMeterClass.shiftType.TT:
 					uc_meas1.StoreSettings(flowMeterSettings);
 					uc_meas1.UpdateMeterSettings(flowMeterSettings, pgProgress);
 					userControlPanel.Controls.Remove(uc_meas1);
@@ -1022,7 +1022,7 @@ namespace drareria
 					
 					break;
 				
-				case FlowMeterClass.a.shiftPath:
+				case FlowMeterClass.shiftType.shiftPath:
 					uc_meas2.StoreSettings(flowMeterSettings);
 					uc_meas2.UpdateMeterSettings(flowMeterSettings, pgProgress);
 					userControlPanel.Controls.Remove(uc_meas2);
@@ -1071,7 +1071,7 @@ namespace drareria
 					}
 					break;
 				
-				case FlowMeterClass.a.shiftPol:
+				case FlowMeterClass.shiftType.shiftPol:
 					uc_meas3.StoreSettings(flowMeterSettings);
 					uc_meas3.UpdateMeterSettings(flowMeterSettings, pgProgress);
 					userControlPanel.Controls.Remove(uc_meas3);
@@ -2928,7 +2928,7 @@ namespace drareria
 
 			Debug.WriteLine("Speed of sound: " + _SOS_REF);
 			
-			FlowMeterClass.a measType = (FlowMeterClass.a) (uc_step1.GetSelectedIndex() + 1);
+			FlowMeterClass.shiftType measType = (FlowMeterClass.shiftType) (uc_step1.GetSelectedIndex() + 1);
 			Debug.WriteLine("MeasType: " + measType);
 
 			pgProgress.Value = 100;

@@ -1114,25 +1114,25 @@ namespace drareria
         /// <param name="type">Meas setup type</param>
         /// <returns>COM_ERROR if serialport is not setup correct, else returns CONFIG_OK</returns>
         
-        public configStatus SetMeasSettings(FlowMeterClass.a type, ProgressBar pbProgress)
+        public configStatus SetMeasSettings(FlowMeterClass.shiftType type, ProgressBar pbProgress)
         {
             string[] configString;
 
             switch (type)
             {
-                case FlowMeterClass.a.TT:
+                case FlowMeterClass.shiftType.TT:
                     configString = new string[2];
                     configString[0] = "8 12 65535\r";
                     configString[1] = "8 19 65535\r";
                     break;
-                case FlowMeterClass.a.shiftPath:
+                case FlowMeterClass.shiftType.shiftPath:
                     configString = new string[4];
                     configString[0] = "8 12 52428\r";
                     configString[1] = "8 13 13107\r";
                     configString[2] = "8 18 13107\r";
                     configString[3] = "8 19 52428\r";
                     break;
-                case FlowMeterClass.a.shiftPol:
+                case FlowMeterClass.shiftType.shiftPol:
                     configString = new string[4];
                     configString[0] = "8 12 8666\r";
                     configString[1] = "8 13 56869\r";
@@ -1228,7 +1228,7 @@ namespace drareria
         /// <param name="outputType">Select what should be reported from the UFO: Only TT of flowrate and filtered TT</param>
         /// <param name="measType">The measurement type: TT (2-path), shiftPath (2-path) or shiftPol (4-path)</param>
         /// <param name="usePowerSave">Should power save be used or not</param>
-        public void SetMeasSettings(bool autoAGC, UserControl_meas.OutputDataType outputType, FlowMeterClass.a measType, bool usePowerSave)
+        public void SetMeasSettings(bool autoAGC, UserControl_meas.OutputDataType outputType, FlowMeterClass.shiftType measType, bool usePowerSave)
         {
             // In calculated-output mode no amplitude or HF constant arrives in the packets, so the
             // old values are cleared rather than left stale.
@@ -1239,7 +1239,7 @@ namespace drareria
             }
             switch (measType)
             {
-                case FlowMeterClass.a.TT:
+                case FlowMeterClass.shiftType.TT:
                     if (autoAGC)
                     {
                         if (usePowerSave)
@@ -1277,7 +1277,7 @@ namespace drareria
                     doHFCstring = "2 4096\r";
                     break;
 
-                case FlowMeterClass.a.shiftPath:
+                case FlowMeterClass.shiftType.shiftPath:
                     if (autoAGC)
                     {
                         if (usePowerSave)
@@ -1315,7 +1315,7 @@ namespace drareria
                     doHFCstring = "2 8192\r";
                     break;
 
-                case FlowMeterClass.a.shiftPol:
+                case FlowMeterClass.shiftType.shiftPol:
                     if (autoAGC)
                     {
                         if (usePowerSave)
