@@ -2361,6 +2361,15 @@ namespace drareria
 			Debug.WriteLine ("tab " + tabNo);
 			Debug.WriteLine ("col " + colNo);
 			Debug.WriteLine ("row " + rowNo);
+			// Mono raises this for a value typed into the new-row placeholder before the row is
+			// committed, while the cell still reads null; it is handled once the edit has ended.
+			if (rowNo == dgvKcurve[tabNo-1].NewRowIndex) {
+				BeginInvoke(new DataGridViewCellEventHandler(dgvKcurve_CellValueChanged), sender, e);
+				return;
+			}
+			// Mono raises this event again for the handler's own writes below, even of an equal
+			// value, so the handler is detached until they are done.
+			dgvKcurve[tabNo-1].CellValueChanged -= dgvKcurve_CellValueChanged;
 			
 			// An emptied cell has a null value. It is replaced by "0" so the parse below has
 			// something to read.
@@ -2407,6 +2416,7 @@ namespace drareria
 				if (colNo == 1)
 					dgvKcurve[tabNo-1].Rows [rowNo].Cells [colNo].Value = MeterClass.config.curve[tabNo-1].colK [rowNo];
 			}
+			dgvKcurve[tabNo-1].CellValueChanged += dgvKcurve_CellValueChanged;
 		}
 		
 		void dgvKcurve_RowAdded(Object sender, DataGridViewRowEventArgs e)
@@ -2436,6 +2446,10 @@ namespace drareria
 		{
 			Debug.WriteLine("Row removed");
 			Debug.WriteLine("Row index: " + e.RowIndex);
+			// Mono also raises this when a grid binds and re-creates its new-row placeholder, which
+			// stands at index L of the raising grid's curve. Only a removed data row changes it.
+			if(e.RowIndex >= MeterClass.config.curve[Array.IndexOf(dgvKcurve, sender)].L)
+				return;
 			if(dgvKcurve[tcKcurve.SelectedIndex-1].RowCount < 28){
 				dgvKcurve[tcKcurve.SelectedIndex-1].AllowUserToAddRows = true;
 			}
