@@ -698,6 +698,8 @@ namespace drareria
 					
 					pgProgress.Value = 0;
 					MeterClass.configStatus ret = uc_meas1.UpdateMeterSettings(flowMeterSettings, pgProgress);
+					if(ret == MeterClass.configStatus.CONFIG_OK)
+						ret = flowMeterSettings.SetMeasSettings(FlowMeterClass.shiftType.TT, pgProgress);
 					
 					// On failure the wizard returns to the start page. A communication error
 					// clears commStatus, which also locks the measurement tab.
@@ -743,6 +745,8 @@ namespace drareria
 					pgProgress.Value = 0;
 					
 					MeterClass.configStatus ret2 = uc_meas2.UpdateMeterSettings(flowMeterSettings, pgProgress);
+					if(ret2 == MeterClass.configStatus.CONFIG_OK)
+						ret2 = flowMeterSettings.SetMeasSettings(FlowMeterClass.shiftType.shiftPath, pgProgress);
 					
 					if(ret2 != MeterClass.configStatus.CONFIG_OK){
 						string errorMsg = string.Empty;
@@ -788,6 +792,8 @@ namespace drareria
 					pgProgress.Value = 0;
 					
 					MeterClass.configStatus ret3 = uc_meas3.UpdateMeterSettings(flowMeterSettings, pgProgress);
+					if(ret3 == MeterClass.configStatus.CONFIG_OK)
+						ret3 = flowMeterSettings.SetMeasSettings(FlowMeterClass.shiftType.shiftPol, pgProgress);
 					
 					if(ret3 != MeterClass.configStatus.CONFIG_OK){
 						string errorMsg = string.Empty;
@@ -1906,7 +1912,7 @@ namespace drareria
 			if(rbVolFlow0.Checked){
 				flowMeterSettings.updateVolFlowScale(0);
 				lbVolUnit.Text = rbVolFlow0.Text;
-				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vel, rbVolFlow0.Text);
+				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vol, rbVolFlow0.Text);
 				lbAccVol.Text = "0.000 m3";
 				tempRes += "%Volume flow scale changed to " + rbVolFlow0.Text + "\r\n";
 				try{
@@ -1986,7 +1992,7 @@ namespace drareria
 			if(rbVolFlow1.Checked){
 				flowMeterSettings.updateVolFlowScale(1);
 				lbVolUnit.Text = rbVolFlow1.Text;
-				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vel, rbVolFlow1.Text);
+				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vol, rbVolFlow1.Text);
 				lbAccVol.Text = "0.000 m3";
 				tempRes += "%Volume flow scale changed to " + rbVolFlow1.Text + "\r\n";
 				try{
@@ -2057,7 +2063,7 @@ namespace drareria
 			if(rbVolFlow2.Checked){
 				flowMeterSettings.updateVolFlowScale(2);
 				lbVolUnit.Text = rbVolFlow2.Text;
-				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vel, rbVolFlow2.Text);
+				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vol, rbVolFlow2.Text);
 				lbAccVol.Text = "0.000 m3";
 				tempRes += "%Volume flow scale changed to " + rbVolFlow2.Text + "\r\n";
 				try{
@@ -2128,7 +2134,7 @@ namespace drareria
 			if(rbVolFlow3.Checked){
 				flowMeterSettings.updateVolFlowScale(3);
 				lbVolUnit.Text = rbVolFlow3.Text;
-				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vel, rbVolFlow3.Text);
+				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vol, rbVolFlow3.Text);
 				lbAccVol.Text = "0.000 l";
 				tempRes += "%Volume flow scale changed to " + rbVolFlow3.Text + "\r\n";
 				try{
@@ -2201,7 +2207,7 @@ namespace drareria
 			if(rbVolFlow4.Checked){
 				flowMeterSettings.updateVolFlowScale(4);
 				lbVolUnit.Text = rbVolFlow4.Text;
-				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vel, rbVolFlow4.Text);
+				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vol, rbVolFlow4.Text);
 				lbAccVol.Text = "0.000 l";
 				tempRes += "%Volume flow scale changed to " + rbVolFlow4.Text + "\r\n";
 				try{
@@ -2273,7 +2279,7 @@ namespace drareria
 				flowMeterSettings.updateVolFlowScale(5);
 				
 				lbVolUnit.Text = rbVolFlow5.Text;
-				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vel, rbVolFlow5.Text);
+				lbVol.Text = String.Format("{0:F9} {1}", flowMeterSettings.vol, rbVolFlow5.Text);
 				lbAccVol.Text = "0.000 l";
 				tempRes += "%Volume flow scale changed to " + rbVolFlow5.Text + "\r\n";
 				try{

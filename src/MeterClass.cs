@@ -547,7 +547,12 @@ namespace drareria
             bool new_POWERSAVE = config.graph._POWERSAVE;
 
             //kcurves
-            MeterClass.curveType[] curves = config.curve;
+            MeterClass.curveType[] curves = (MeterClass.curveType[])config.curve.Clone();
+            for (int i = 0; i < 3; i++)
+            {
+                curves[i].colV = (double[])curves[i].colV.Clone();
+                curves[i].colK = (double[])curves[i].colK.Clone();
+            }
 
             string new_version = version;
             int new_measType = measType;
@@ -2163,9 +2168,9 @@ namespace drareria
                                     _SOS = 2.0 * config.mechanical._LEN / (_TTUP * 1e-6 + _TTDOWN * 1e-6 - 2.0 * config.mechanical._DSOS);
                                     _TEMP = getTemp(_SOS);
                                     _VEL = calculateVelocity(_TTUP * 1e-6, _TTDOWN * 1e-6);
-                                    // Unlike the raw branch, _VEL is passed on without mm/s
-                                    // rescaling.
-                                    _VOL = calculateVolumetric( _VEL);
+                                    // As in the raw branch, _VEL is scaled back to m/s in mm/s
+                                    // mode before the volume conversion.
+                                    _VOL = calculateVolumetric(velocityScaleIndex == (int)velocityScale.mmPerS ? _VEL / 1000 : _VEL);
                                 }
 
                                 timeOutTimer.Stop();
