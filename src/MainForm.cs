@@ -684,7 +684,7 @@ namespace drareria
 							Debug.WriteLine("No such choice");
 							break;
 					}
-					pgMeterSettings.SelectedObject = flowMeterSettings;
+					pgMeterSettings.Refresh();
 					userControlPanel.Controls.Remove (uc_step1);
 					uc_step1.setVarning(string.Empty);
 				break;
@@ -1625,7 +1625,7 @@ namespace drareria
 					uc_final.SetCustomMeterSizeLb ("A custom flow meter size has been chosen,  set LEN and DIA parameters to the right.");
 					break;
 			}
-			pgMeterSettings.SelectedObject = flowMeterSettings;
+			pgMeterSettings.Refresh();
 		}
 
 		public void PropertyValueChanged(Object sender, PropertyValueChangedEventArgs e)
@@ -2453,8 +2453,9 @@ namespace drareria
 			Debug.WriteLine("Row removed");
 			Debug.WriteLine("Row index: " + e.RowIndex);
 			// Mono also raises this when a grid binds and re-creates its new-row placeholder, which
-			// stands at index L of the raising grid's curve. Only a removed data row changes it.
-			if(e.RowIndex >= MeterClass.config.curve[Array.IndexOf(dgvKcurve, sender)].L)
+			// stands at index L of the raising grid's curve, and when a grid being disposed drops its
+			// columns and then its rows. Only a user's delete of a data row changes the curve.
+			if(e.RowIndex >= MeterClass.config.curve[Array.IndexOf(dgvKcurve, sender)].L || ((DataGridView)sender).ColumnCount == 0)
 				return;
 			if(dgvKcurve[tcKcurve.SelectedIndex-1].RowCount < 28){
 				dgvKcurve[tcKcurve.SelectedIndex-1].AllowUserToAddRows = true;
@@ -2865,7 +2866,7 @@ namespace drareria
 				flowMeterSettings.mechanical_dsos = ((yTTmeanDown + yTTmeanUp) * 1.0e-6) * 0.5
 					- (flowMeterSettings.mechanical_len / _SOS_REF);
 				//Update propertygrid
-				pgMeterSettings.SelectedObject = flowMeterSettings;
+				pgMeterSettings.Refresh();
 				
 				//Could not find event when something was changed in the propertygrid. Manually enable next-button
 				btnUcBack.Enabled = true;
