@@ -52,6 +52,7 @@ namespace drareria.stubs
             }
             board.port = new SerialPort(portName, 57600);
             board.port.Open();
+            Console.WriteLine("Board on " + portName);
             new Thread(board.Stream) { IsBackground = true }.Start();
             while (true)
             {
