@@ -56,6 +56,8 @@ namespace drareria.Tests
         [Fact]
         public void ParserDropsFramesWithWrongLengthOrCrcAndTakesTheNext()
         {
+            // CRC-16/IBM's check value; the frames below carry the program's own CRC.
+            Assert.Equal(0xBB3D, new Crc16().ComputeChecksum_ibm(System.Text.Encoding.ASCII.GetBytes("123456789"), 0, 9));
             using (FrameLink link = new FrameLink())
             {
                 StartDebugMeasurement();
