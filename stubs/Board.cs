@@ -201,6 +201,7 @@ namespace drareria.stubs
         }
 
         // DLE STX [len][0][payload][CRC-16/IBM low][high] DLE ETX, with every DLE in between doubled.
+        // The CRC is the board's own, not the program's Crc16, so its frames check that class.
         void Send(List<byte> payload)
         {
             List<byte> frame = new List<byte> { (byte)(payload.Count + 4), 0 };

@@ -67,7 +67,7 @@ namespace drareria.Tests
             Ui.Pump(200);
             Assert.Equal(8, MeterClass.config.curve[2].L);
             Assert.Equal(1.2, MeterClass.config.curve[2].colV[7]);
-            Assert.Equal(new[] { 7, 12, 8 }.Take(2), MeterClass.config.curve.Take(2).Select(curve => (int)curve.L));
+            Assert.Equal(new[] { 7, 12 }, MeterClass.config.curve.Take(2).Select(curve => (int)curve.L));
 
             grid[0, 1].Value = "5";
             TabControl main = Ui.Get<TabControl>(form, "tabControl1");
@@ -91,17 +91,12 @@ namespace drareria.Tests
                 Ui.Boxes(() => form = new MainForm());
                 form.Show();
                 Assert.Equal(2, Ui.Get<TabControl>(form, "tabControl1").TabCount);
-                using (TestBoard board = new TestBoard("--streaming calc --velocity 0.5"))
+                Measure("--streaming calc --velocity 0.5", board =>
                 {
-                    OpenPort();
-                    Ui.Get<ComboBox>(form, "tbSampleFreq").SelectedItem = 2;
-                    form.BtnStartMeasClick(null, null);
-                    Ui.Pump(2000);
                     Assert.Equal("500.00 mm/s", Text("lbVel"));
                     Assert.Equal("0.000039270 m3/s", Text("lbVol"));
-                    Ui.Boxes(() => form.BtnStopMeasClick(null, null));
                     Assert.Empty(board.Commands);
-                }
+                });
             }
             finally
             {
@@ -147,9 +142,9 @@ namespace drareria.Tests
             }
         }
 
-        void Measure(Action whileMeasuring)
+        void Measure(string options, Action<TestBoard> whileMeasuring)
         {
-            using (TestBoard board = new TestBoard("--velocity 0.5 --temperature 20"))
+            using (TestBoard board = new TestBoard(options))
             {
                 OpenPort();
                 if (Directory.Exists("result"))
@@ -157,7 +152,7 @@ namespace drareria.Tests
                 Ui.Get<ComboBox>(form, "tbSampleFreq").SelectedItem = 2;
                 form.BtnStartMeasClick(null, null);
                 Ui.Pump(2500);
-                whileMeasuring();
+                whileMeasuring(board);
                 Assert.Equal(new[] { "Break the power to the electronics board" }, Ui.Boxes(() => form.BtnStopMeasClick(null, null)));
             }
         }
@@ -170,7 +165,7 @@ namespace drareria.Tests
         [Fact]
         public void MeasurementShowsTheBoardsFlowAndWritesTheResultFile()
         {
-            Measure(() =>
+            Measure("--velocity 0.5 --temperature 20", board =>
             {
                 Assert.Equal("79.576046 us", Text("lbTTUpValue"));
                 Assert.Equal("79.629746 us", Text("lbTTDownValue"));
@@ -189,7 +184,7 @@ namespace drareria.Tests
         [Fact]
         public void UnitChangesRescaleValuesAndAreLogged()
         {
-            Measure(() =>
+            Measure("--velocity 0.5 --temperature 20", board =>
             {
                 Ui.Get<RadioButton>(form, "rbVel1").Checked = true;
                 Ui.Get<RadioButton>(form, "rbVolFlow4").Checked = true;
