@@ -449,15 +449,14 @@ namespace drareria
 
         #region public_methods
         /// <summary>
-        /// If defaultSettings.xml exists in the working directory, its contents win and nothing
-        /// below runs. Otherwise hard-coded defaults are written field by field. Curves keep
-        /// whatever the constructor put there.
+        /// If defaultSettings.xml exists in the working directory and loads, its contents win and
+        /// nothing below runs. Otherwise hard-coded defaults are written field by field. Curves
+        /// keep whatever the constructor put there.
         /// </summary>
         public void LoadConfig()
         {
-            if(File.Exists("defaultSettings.xml"))
+            if(File.Exists("defaultSettings.xml") && LoadConfigFromFile("defaultSettings.xml") == configStatus.CONFIG_OK)
             {
-                LoadConfigFromFile("defaultSettings.xml");
                 return;
             }
             else
@@ -564,9 +563,9 @@ namespace drareria
             // load under another.
             using (Stream s = File.OpenRead(fileName))
             {
-                doc.Load(s);
                 try
                 {
+                    doc.Load(s);
                     //ufo_UL
                     new_LOOPC = ushort.Parse(doc.SelectSingleNode("Parameters/asicParams/ul/loopc").InnerText);
                     if (new_LOOPC < 0 || new_LOOPC > 65535)
@@ -979,7 +978,7 @@ namespace drareria
                     configString = "7 33 " + config.ufoAG._STAGE1_R1.ToString() + "\r";
                     break;
                 case "ag_gm1": 
-                    System.Windows.Forms.MessageBox.Show("ag_gm1 changed");
+                    System.Diagnostics.Debug.WriteLine("ag_gm1 changed");
                     config.ufoAG._STAGE1_GM1 = (byte)newValue;
                     configString = "7 34 " + config.ufoAG._STAGE1_GM1.ToString() + "\r";
                     break;
@@ -1743,6 +1742,10 @@ namespace drareria
                     System.Diagnostics.Debug.WriteLine("UnauthorizedAccessException when configuring ASIC");
                     return configStatus.COM_ERROR;
                 }
+                catch (IOException)
+                {
+                    return configStatus.COM_ERROR;
+                }
             }
 
 
@@ -1903,6 +1906,9 @@ namespace drareria
         /// is completed on a later call.
         /// </summary>
         List<byte> byteList = new List<byte>();
+        // The bytes of an unfinished frame before this index were scanned, and their doubled DLEs
+        // collapsed, by an earlier call.
+        int scanIndex = 0;
         Queue<byte[]> parsedQueue = new Queue<byte[]>();
 
         double lastVol = 0;
@@ -1976,8 +1982,9 @@ namespace drareria
                     }
                     else if(parserState == parserStateEnum.STX_found)
                     {
-                        for (int i = 0; i < byteList.Count - 1; i++)
+                        for (int i = scanIndex; i < byteList.Count - 1; i++)
                         {
+                            scanIndex = i + 1;
                             // Each doubled DLE is collapsed to one byte in place before the ETX
                             // search continues.
                             if (byteList[i] == ASCII_DLE && byteList[i + 1] == ASCII_DLE)
@@ -1988,6 +1995,7 @@ namespace drareria
                             else if (byteList[i] == ASCII_DLE && byteList[i + 1] == ASCII_ETX)
                             {
                                 parserState = parserStateEnum.IDLE;
+                                scanIndex = 0;
 
                                 // The first byte after STX must equal the index of the closing
                                 // DLE, that is, the frame length. A frame that fails this check is
@@ -2210,9 +2218,10 @@ namespace drareria
         /// <returns></returns>
         public int stopMeasurement()
         {
-            // The timer is stopped and the handler removed before the sleep, so no further packets
+            // The timer is stopped and the handlers removed before the sleep, so no further packets
             // are parsed while the port closes. rawdata is closed only if the port was open.
             timeOutTimer.Stop();
+            timeOutTimer.Elapsed -= new ElapsedEventHandler(timeOutTimer_Elapsed);
             serialPort1.DataReceived -= new SerialDataReceivedEventHandler(DataReceivedMeter);
 
             Thread.Sleep(500);

@@ -205,8 +205,9 @@ namespace drareria
 			{
 				return a2Status;
 			}
-			// pstrength is always sent as 0; the panel has no control for it, and the progress bar
-			// stays at 55 for this step.
+			// pstrength sends the stored strength (pconfig in the settings file); the panel has no
+			// control for it, so the 0 here is not used. The progress bar stays at 55 for this
+			// step.
 			MeterClass.configStatus pstrengthStatus = flowmeter.ConfigAsic("pstrength", 0);
 			System.Threading.Thread.Sleep(100);
 			System.Diagnostics.Debug.WriteLine("pstrengthStatus: " + pstrengthStatus.ToString());

@@ -786,13 +786,17 @@ namespace drareria
                               
                             // Each count was multiplied by 18 above, and the phase step is added
                             // onto that scale. If the phase value is unknown, ufoCalcPhase returns
-                            // 127 (D_EU), and that number is added here just like a valid step.
+                            // 127 (D_EU), and hfConst is then set to 0 below.
                             md.HF1 += ufoCalcPhase(HFPHASE_CAL1_CMOS);
                             md.HF2 += ufoCalcPhase(HFPHASE_CAL2_CMOS);
 
                             // This difference is the divisor used for both transit times. For
                             // example, HF1 = 1800 and HF2 = 1836 give hfConst = 36.
                             _hfConst = md.HF2 - md.HF1;
+                            if (ufoCalcPhase(HFPHASE_CAL1_CMOS) == D_EU || ufoCalcPhase(HFPHASE_CAL2_CMOS) == D_EU)
+                            {
+                                _hfConst = 0;
+                            }
 
                             // These are reset before the zero check, so a frame whose calibration
                             // difference is zero reports 0.0 instead of the previous frame's
@@ -816,14 +820,21 @@ namespace drareria
                                 // Example: REFCOUNT0 = 5000, uTime = 180 and hfConst = 36 give
                                 // 5000 + 2.0*180/36 = 5010. With REFCLK = 1000 and LOOPC = 5, that
                                 // is 5010 / 5000 = 1.002. The 2.0 keeps the division in floating
-                                // point, so 180/36 is not truncated.
-                                _ttud = (REFCOUNT0 + 2.0 * uTime / this._hfConst) / ((ulong)this._REFCLK * (ulong)this._LOOPC);
+                                // point, so 180/36 is not truncated. An unknown start or stop phase
+                                // leaves the time at 0.0.
+                                if (this.ufoCalcPhase(HFPHASE0_START) != D_EU && this.ufoCalcPhase(HFPHASE0_STOP) != D_EU)
+                                {
+                                    _ttud = (REFCOUNT0 + 2.0 * uTime / this._hfConst) / ((ulong)this._REFCLK * (ulong)this._LOOPC);
+                                }
 
                                 
                                 // This is the same calculation as for ttud, using the channel-1
                                 // counters and REFCOUNT1.
                                 uTime = (int)(HFCOUNT1_START * 18 + this.ufoCalcPhase(HFPHASE1_START) - (HFCOUNT1_STOP * 18 + this.ufoCalcPhase(HFPHASE1_STOP)));
-                                _ttdu = (REFCOUNT1 + 2.0 * uTime / this._hfConst) / ((ulong)this._REFCLK * (ulong)this._LOOPC);
+                                if (this.ufoCalcPhase(HFPHASE1_START) != D_EU && this.ufoCalcPhase(HFPHASE1_STOP) != D_EU)
+                                {
+                                    _ttdu = (REFCOUNT1 + 2.0 * uTime / this._hfConst) / ((ulong)this._REFCLK * (ulong)this._LOOPC);
+                                }
 
                             }
 

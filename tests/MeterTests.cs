@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -126,6 +127,16 @@ namespace drareria.Tests
             Assert.Equal((1000 + 2.0 * 182 / 36) / 16e6, raw.ttud, 15);
             Assert.Equal((2000 + 2.0 * 179 / 36) / 16e6, raw.ttdu, 15);
             Assert.Equal(4.64, raw.amp);
+
+            // Phase patterns that are not in the list give no time, or with calibration no hfConst.
+            frame[10 + 4 * 13] = 0;
+            raw.Value = frame;
+            Assert.Equal((1000 + 2.0 * 182 / 36) / 16e6, raw.ttud, 15);
+            Assert.Equal(0.0, raw.ttdu);
+            frame[10 + 4 * 1] = 0;
+            raw.Value = frame;
+            Assert.Equal(0, raw.hfConst);
+            Assert.Equal(0.0, raw.ttud);
         }
 
         [Fact]
@@ -170,12 +181,35 @@ namespace drareria.Tests
             int curve1 = settings.IndexOf("<kcurve1>");
             File.WriteAllText(longCurve, settings.Substring(0, curve1) + settings.Substring(curve1).Replace("<L>12</L>", "<L>30</L>"));
 
+            string notXml = Path.GetTempFileName() + ".xml";
+            File.WriteAllText(notXml, settings.Substring(0, settings.Length / 2));
+
             Assert.Equal(MeterClass.configStatus.CONFIG_ERROR, meter.LoadConfigFromFile(badR1));
             Assert.Equal(MeterClass.configStatus.CONFIG_ERROR, meter.LoadConfigFromFile(longCurve));
+            MeterClass.configStatus status = MeterClass.configStatus.CONFIG_OK;
+            Assert.StartsWith("Could not read one or more of the values", Ui.Boxes(() => status = meter.LoadConfigFromFile(notXml)).Single());
+            Assert.Equal(MeterClass.configStatus.CONFIG_ERROR, status);
             Assert.Equal(31, meter.R1);
             Assert.Equal(LEN, meter.mechanical_len);
             Assert.Equal(12, MeterClass.config.curve[1].L);
             Assert.Equal(0.0, MeterClass.config.curve[1].colV[12]);
+
+            // A refused defaultSettings.xml gives the built-in settings.
+            string home = Directory.GetCurrentDirectory();
+            string dir = Path.Combine(Path.GetTempPath(), "drareria-baddefaults");
+            Directory.CreateDirectory(dir);
+            File.Copy(badR1, Path.Combine(dir, "defaultSettings.xml"), true);
+            Directory.SetCurrentDirectory(dir);
+            try
+            {
+                meter.sampleFreq = 0;
+                meter.LoadConfig();
+                Assert.Equal(2, meter.sampleFreq);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(home);
+            }
         }
 
         [Fact]
