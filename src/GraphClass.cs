@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
@@ -274,28 +275,30 @@ namespace drareria
                             yMinInBuffer = yvalues[i + 1]; //min buffer (decrease)
                         }
                     }
-                    // This runs for every sample pair but only ever inspects yvalues[0] and [1].
-                    // It can widen _ymin/_ymax and rescale yposres before the line is drawn. The
-                    // return value is 1 if the last call widened the range.
-                    resCheck = CheckResolution(yvalues); //check resolution and increase
+                    // This runs for every sample pair and inspects yvalues[i] and [i + 1]. It can
+                    // widen _ymin/_ymax and rescale yposres before the line is drawn. The return
+                    // value is 1 if any call widened the range.
+                    resCheck |= CheckResolution(yvalues, i); //check resolution and increase
                 }
                 #region plotGraph
                 // Maps x data to pixels. With _xmin 0, _xmax 8000 and xsize 800, xres is 10, so x
-                // 4000 lands at 400 + 58 = 458. Note that _xmin is not subtracted here.
-                float x1 = (float)(xvalues[i] / xres + xoffset);
-                float x2 = (float)(xvalues[i + 1] / xres + xoffset);
+                // 4000 lands at 400 + 58 = 458. _xmin sits on the left edge.
+                float x1 = (float)((xvalues[i] - _xmin) / xres + xoffset);
+                float x2 = (float)((xvalues[i + 1] - _xmin) / xres + xoffset);
 
                 Pen plotPen = new Pen(plotColor, 1f); //set color graph
                 if (plotColor == Color.Aquamarine || plotColor == Color.DarkOrchid)
                 {
+                    plotPen.Dispose();
                     plotPen = new Pen(plotColor, 2f); //set color graph
                 }
+                Graphics plotGraphics = panel.CreateGraphics();
                 // The cases below are chosen by the sign of _ymin and _ymax. When _ymin is exactly
                 // 0, the else-if branch below is also skipped because _ymin < 0 is false, so only
                 // one line is drawn.
                 if (_ymin == 0) //straight graph
                 {
-                    panel.CreateGraphics().DrawLine(plotPen, x1, (float)(yoffset + ysize - yvalues[i] / yposres), x2, (float)(yoffset + ysize - yvalues[i + 1] / yposres));
+                    plotGraphics.DrawLine(plotPen, x1, (float)(yoffset + ysize - yvalues[i] / yposres), x2, (float)(yoffset + ysize - yvalues[i + 1] / yposres));
                 }
                 if (_ymin > 0)
                 {
@@ -303,7 +306,7 @@ namespace drareria
                     // and yposres 4/240, the value 4 is drawn at 13 + 240 - 120 = 133.
                     float y1 = (float)(yoffset + ysize - (yvalues[i] - _ymin) / yposres); //vertically static graph
                     float y2 = (float)(yoffset + ysize - (yvalues[i + 1] - _ymin) / yposres);
-                    panel.CreateGraphics().DrawLine(plotPen, x1, y1, x2, y2);
+                    plotGraphics.DrawLine(plotPen, x1, y1, x2, y2);
                 }
                 // When the whole range is negative, _ymax sits on the top edge and values run
                 // downward from yoffset.
@@ -311,7 +314,7 @@ namespace drareria
                 {
                     float y1 = (float)(yoffset - (yvalues[i] - _ymax) / yposres);
                     float y2 = (float)(yoffset - (yvalues[i + 1] - _ymax) / yposres);
-                    panel.CreateGraphics().DrawLine(plotPen, x1, y1, x2, y2);
+                    plotGraphics.DrawLine(plotPen, x1, y1, x2, y2);
                 }                
                 else
                     if (_ymin < 0) //graph negative, below 0
@@ -320,8 +323,10 @@ namespace drareria
                         // line. With ymax 1 and ymin -3, p1 is 0.25, so zero is drawn 60 px below
                         // the top.
                         double p1 = (_ymax / (_ymax - _ymin));
-                        panel.CreateGraphics().DrawLine(plotPen, x1, (float)(yoffset + ysize * p1 - yvalues[i] / yposres), x2, (float)(yoffset + ysize * p1 - yvalues[i + 1] / yposres));
+                        plotGraphics.DrawLine(plotPen, x1, (float)(yoffset + ysize * p1 - yvalues[i] / yposres), x2, (float)(yoffset + ysize * p1 - yvalues[i + 1] / yposres));
                     }
+                plotGraphics.Dispose();
+                plotPen.Dispose();
                 #endregion
             }
             #endregion
@@ -347,47 +352,46 @@ namespace drareria
         }
 
 
-        private int CheckResolution(double[] yvalues)
+        private int CheckResolution(double[] yvalues, int i)
         {
             bool wasIncrease = false;
             if (_type == typeOfGraph.TT)
             {
                 // For transit-time graphs a zero sample is replaced by _ymin in the caller's
                 // array, so missing readings do not pull the minimum down to 0.
-                if (yvalues[0] == 0)
+                if (yvalues[i] == 0)
                 {
-                    yvalues[0] = _ymin; //keeps min 0
+                    yvalues[i] = _ymin; //keeps min 0
                 }
-                if (yvalues[1] == 0)
+                if (yvalues[i + 1] == 0)
                 {
-                    yvalues[1] = _ymin;
+                    yvalues[i + 1] = _ymin;
                 }
             }
 
-            if (yvalues[0] > _ymax) //resolution increase adjustment
+            if (yvalues[i] > _ymax) //resolution increase adjustment
             {
-                // The factor 1.00001 puts the new max just beyond the sample. For a negative value
-                // it lands slightly inside the sample instead, and 0.99999 on _ymin behaves the
-                // same way.
-                _ymax = yvalues[0] * 1.00001;
+                // The new max is put 0.001 % of the sample's size beyond it, for a negative value
+                // too, and the new min below works the same way.
+                _ymax = yvalues[i] + Math.Abs(yvalues[i]) * 0.00001;
                 Resize();
                 wasIncrease = true;
             }
-            if (yvalues[1] > _ymax)
+            if (yvalues[i + 1] > _ymax)
             {
-                _ymax = yvalues[1] * 1.00001;
+                _ymax = yvalues[i + 1] + Math.Abs(yvalues[i + 1]) * 0.00001;
                 Resize();
                 wasIncrease = true;
             }
-            if (yvalues[0] < _ymin) //resolution decrease adjustment
+            if (yvalues[i] < _ymin) //resolution decrease adjustment
             {
-                _ymin = yvalues[0] * 0.99999;
+                _ymin = yvalues[i] - Math.Abs(yvalues[i]) * 0.00001;
                 Resize();
                 wasIncrease = true;
             }
-            if (yvalues[1] < _ymin)
+            if (yvalues[i + 1] < _ymin)
             {
-                _ymin = yvalues[1] *0.99999;
+                _ymin = yvalues[i + 1] - Math.Abs(yvalues[i + 1]) * 0.00001;
                 Resize();
                 wasIncrease = true;
             }

@@ -429,7 +429,8 @@ namespace drareria
 				Debug.WriteLine(s);
 				cbbCOMport.Items.Add(s);
 			}
-			cbbCOMport.SelectedIndex = 0;
+			if(cbbCOMport.Items.Count > 0)
+				cbbCOMport.SelectedIndex = 0;
 		}
 
 		public void BtnOpenComClick(Object sender, EventArgs e)
@@ -534,8 +535,8 @@ namespace drareria
 						
 						//Refresh values in Information tab
 						numTTrange.Value = (decimal)flowMeterSettings.yTTrange;
-						numVelRange.Value = (decimal)flowMeterSettings.yVelRange;
-						numVolRange.Value = (decimal)flowMeterSettings.yVolRange;
+						numVelRange.Value = (decimal)flowMeterSettings.yVelRange * (rbVel0.Checked ? 1 : 0.001m);
+						numVolRange.Value = (decimal)flowMeterSettings.yVolRange * VolRangeFactor();
 						numInfoAverages.Value = (decimal)flowMeterSettings.num_ra;
 						tbxRes.Value = (decimal)flowMeterSettings.xres;
 						
@@ -550,6 +551,9 @@ namespace drareria
 					}
 				}catch (Exception ex) {
 					MessageBox.Show("Error: Could not read file from disk. Original error: " + ex.GetBaseException().ToString());
+				}finally{
+					if(fStream != null)
+						fStream.Close();
 				}
 				
 				// After any load attempt the meter size is set to custom (index 2), so the LEN and
@@ -583,8 +587,8 @@ namespace drareria
 			
 			//Update settings from field-parameters
 			flowMeterSettings.yTTrange = (double)numTTrange.Value;
-			flowMeterSettings.yVelRange = (double)numVelRange.Value;
-			flowMeterSettings.yVolRange = (double)numVolRange.Value;
+			flowMeterSettings.yVelRange = (double)(rbVel0.Checked ? numVelRange.Value : numVelRange.Value * 1000);
+			flowMeterSettings.yVolRange = (double)(numVolRange.Value / VolRangeFactor());
 			flowMeterSettings.xres = (double)tbxRes.Value;
 
 			flowMeterSettings.num_ra = (int) numInfoAverages.Value;
@@ -1343,8 +1347,8 @@ namespace drareria
 			
 			//Update settings from field-parameters
 			flowMeterSettings.yTTrange = (double)numTTrange.Value;
-			flowMeterSettings.yVelRange = (double)numVelRange.Value;
-			flowMeterSettings.yVolRange = (double)numVolRange.Value;
+			flowMeterSettings.yVelRange = (double)(rbVel0.Checked ? numVelRange.Value : numVelRange.Value * 1000);
+			flowMeterSettings.yVolRange = (double)(numVolRange.Value / VolRangeFactor());
 			flowMeterSettings.sampleFreq = (int) tbSampleFreq.SelectedItem;
 			flowMeterSettings.xres = (double)tbxRes.Value;
 			flowMeterSettings.num_ra = (int) numInfoAverages.Value;
@@ -1377,6 +1381,10 @@ namespace drareria
 				DisableRbScaling();	
 			}
 			Debug.WriteLine ("MeasStatus: " + measResult);
+			// Only Stop closes the result file and removes the listener, and a failed start leaves
+			// Stop disabled, so neither is opened nor added then.
+			if(measResult != 0)
+				return;
 			//Open result file
 			//Format the time stamp
 			Directory.CreateDirectory("./result");
@@ -1387,6 +1395,23 @@ namespace drareria
 			sw_result.Write(resultFileHeader);
 			//Register event listeners
 			flowMeterSettings.DataReceivedEvent += DataReceived;
+		}
+		
+		// The range boxes show the chosen units, while the settings keep the velocity range in
+		// mm/s and the volume flow range in m3/s. This is the factor from m3/s to the chosen unit.
+		private decimal VolRangeFactor()
+		{
+			if(rbVolFlow1.Checked)
+				return 60;
+			if(rbVolFlow2.Checked)
+				return 3600;
+			if(rbVolFlow3.Checked)
+				return 1000;
+			if(rbVolFlow4.Checked)
+				return 1000 * 60;
+			if(rbVolFlow5.Checked)
+				return 1000 * 3600;
+			return 1;
 		}
 		
 		private void DisableRbScaling()
@@ -2611,7 +2636,7 @@ namespace drareria
 					yAckTTup += yTT1 [1];
 					graphTTup.unshowErrorSquare (panel1);
 				}else{
-					graphTTdown.showErrorSquare(panel1, "Transit time is 0");
+					graphTTup.showErrorSquare(panel1, "Transit time is 0");
 					
 					yAckTTup += yTTmeanUp;
 				}
@@ -2629,7 +2654,7 @@ namespace drareria
 					yAckTTdown += yTT2 [1];
 					graphTTdown.unshowErrorSquare (panel1);
 				}else{
-					graphTTup.showErrorSquare(panel1, "Transit time is 0");
+					graphTTdown.showErrorSquare(panel1, "Transit time is 0");
 					
 					yAckTTdown += yTTmeanDown;
 				}
@@ -2666,7 +2691,7 @@ namespace drareria
 			// distance from the centre to the larger mean. For example, means of 100.0 and 99.0
 			// with a range of 0.0005 give a centre of 99.5 and a new range of 0.75.
 			if (tickCounter == 2 && !overFlow) {
-				if(yTTmeanUp - yTTmeanDown > (double) numTTrange.Value*2){
+				if(Math.Abs(yTTmeanUp - yTTmeanDown) > (double) numTTrange.Value*2){
 					numTTrange.Value = (decimal) ((Math.Max(yTTmeanUp, yTTmeanDown) - yTTmean)*1.5);
 				}
 				graphTTup.SetResolution (0.0,secs*1000,yTTmean-(double)numTTrange.Value,yTTmean+(double)numTTrange.Value, panel1);
@@ -3046,12 +3071,12 @@ namespace drareria
 				tempString += "%PTRIG: " + flowMeterSettings.ptrig + ", PTRIG_LOW: " + flowMeterSettings.ptrigLow + ", PTRIG_HIGH: " + flowMeterSettings.ptrigHigh + "\r\n";
 				
 				
-				// The comment box is split on carriage returns. The first part follows
-				// "%Comments:" and each later part becomes its own "%" line, so every header line
+				// The comment box is split into its lines. The first line follows
+				// "%Comments:" and each later line becomes its own "%" line, so every header line
 				// stays marked with "%" ahead of the tab-separated data.
 				if(tbComments.Text.Contains("\r") || tbComments.Text.Contains("\n")){
-					char[] delimiter = new char[] {'\r'};
-					string[] resultstr = tbComments.Text.Split(delimiter);
+					string[] delimiter = new string[] {"\r\n", "\r", "\n"};
+					string[] resultstr = tbComments.Text.Split(delimiter, StringSplitOptions.None);
 					
 					tempString += "%Comments: " + resultstr[0] + "\r\n";
 					if(resultstr.Length > 1){

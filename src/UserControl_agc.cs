@@ -25,9 +25,9 @@ namespace drareria
             InitializeComponent();
             resources = new System.ComponentModel.ComponentResourceManager(typeof(UserControl_agc));
 
-            // These three items are added on top of the three the designer already put in the
-            // list, so the box holds six entries; only the first three indexes mean anything to
-            // CheckDirection.
+            // These three items replace the three the designer put in the list, so the box holds
+            // the three entries that CheckDirection knows.
+            cbbAGCsetting.Items.Clear();
             cbbAGCsetting.Items.Add("Choose direction for AGC");
             cbbAGCsetting.Items.Add("Standard direction");
             cbbAGCsetting.Items.Add("Reversed direction");
@@ -40,7 +40,7 @@ namespace drareria
         #region Public Methods.
         /// <summary>
         /// Maps the selection to a direction code: 0 means skip AGC, 4 standard, 8 reversed. Any
-        /// other index, including the extra items or -1, returns 0.
+        /// other index, such as -1, returns 0.
         /// </summary>
         public int CheckDirection()
         {

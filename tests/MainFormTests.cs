@@ -165,6 +165,7 @@ namespace drareria.Tests
         [Fact]
         public void MeasurementShowsTheBoardsFlowAndWritesTheResultFile()
         {
+            Ui.Get<TextBox>(form, "tbComments").Text = "first\nsecond";
             Measure("--velocity 0.5 --temperature 20", board =>
             {
                 Assert.Equal("79.576046 us", Text("lbTTUpValue"));
@@ -176,9 +177,16 @@ namespace drareria.Tests
             });
             string[] lines = File.ReadAllLines(Directory.GetFiles("result").Single());
             Assert.Equal("%LEN=0.118", lines[0]);
+            Assert.Contains("%second", lines);
             string[] readings = lines.Where(line => line.Length > 0 && !line.StartsWith("%")).ToArray();
             Assert.InRange(readings.Length, 3, 7);
             Assert.Equal("499.9992731334790", readings[0].Split('\t')[8]);
+
+            // With the board gone each start fails with a box and opens no result file.
+            Directory.Delete("result", true);
+            for (int i = 0; i < 2; i++)
+                Assert.StartsWith("Something wrong in startMeasurement", Ui.Boxes(() => form.BtnStartMeasClick(null, null)).Single());
+            Assert.Empty(Directory.GetFiles("result"));
         }
 
         [Fact]
@@ -203,6 +211,12 @@ namespace drareria.Tests
         [Fact]
         public void TroubleshootingTakesValuesFromTheBoard()
         {
+            ComboBox agcPage = (ComboBox)form.uc_agc.Controls.Find("cbbAGCsetting", true)[0];
+            Assert.Equal(new[] { 0, 4, 8 }, agcPage.Items.Cast<object>().Select((item, i) =>
+            {
+                agcPage.SelectedIndex = i;
+                return form.uc_agc.CheckDirection();
+            }));
             using (TestBoard board = new TestBoard())
             {
                 OpenPort();

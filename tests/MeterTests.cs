@@ -245,6 +245,8 @@ namespace drareria.Tests
             Assert.Equal(1.0, fixedY[1]);
             Assert.Equal(1, graph.PlotGraph(panel, new double[] { 10, 20 }, new double[] { 0.6, 3.0 }, Color.Orchid, false));
             Assert.Equal(3.0 * 1.00001, graph.GetYmax(), 12);
+            Assert.Equal(1, graph.PlotGraph(panel, new double[] { 20, 30, 40 }, new double[] { 0.6, 0.6, 5.0 }, Color.Orchid, false));
+            Assert.Equal(5.0 * 1.00001, graph.GetYmax(), 12);
         }
     }
 }
