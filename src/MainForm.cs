@@ -342,18 +342,7 @@ namespace drareria
 						try{
 							// The stored flow range is in m3/s and is multiplied into the selected
 							// unit, for example by 3600 for m3/h and by 1000*60 for l/min.
-							if(rbVolFlow0.Checked)
-								tempVolDecimal = (decimal)flowMeterSettings.yVolRange;
-							else if(rbVolFlow1.Checked)
-								tempVolDecimal = (decimal)flowMeterSettings.yVolRange * 60;
-							else if(rbVolFlow2.Checked)
-								tempVolDecimal = (decimal)flowMeterSettings.yVolRange * 3600;
-							else if(rbVolFlow3.Checked)
-								tempVolDecimal = (decimal)flowMeterSettings.yVolRange * 1000;
-							else if(rbVolFlow4.Checked)
-								tempVolDecimal = (decimal)flowMeterSettings.yVolRange * 1000 * 60;
-							else if(rbVolFlow5.Checked)
-								tempVolDecimal = (decimal)flowMeterSettings.yVolRange * 1000 * 3600;
+							tempVolDecimal = (decimal)flowMeterSettings.yVolRange * VolRangeFactor();
 							numVolRange.Value = tempVolDecimal;
 							//toget it to register the value, and not 0.0001
 							numVolRange.UpButton();
