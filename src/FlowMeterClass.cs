@@ -33,7 +33,7 @@ namespace drareria
 
         public FlowMeterClass():base()
         {
-            Debug.WriteLine("configurationClass: Constructor");
+            Debug.WriteLine("FlowMeterClass: Constructor");
         }
         #region methods
 
@@ -41,9 +41,7 @@ namespace drareria
 
         /// <summary>
         /// Writes the mechanical length and diameter and the ufoUL mark and space for the chosen
-        /// body. The DN20 and DN100 branches use literals that match the DN20_SMARK/SSPACE and
-        /// DN100_SMARK/SSPACE constants, so change both together. A value outside the three cases
-        /// leaves the config untouched.
+        /// body. A value outside the three cases leaves the config untouched.
         /// </summary>
         public void SetMeterSize(bodyType type)
         {
@@ -52,14 +50,14 @@ namespace drareria
                 case bodyType.DN20:
                     config.mechanical._LEN =DN20_LEN;
                     config.mechanical._DIA= DN20_DIA;
-                    config.ufoUL._SMARK = 1000;
-                    config.ufoUL._SSPACE = 1000;
+                    config.ufoUL._SMARK = DN20_SMARK;
+                    config.ufoUL._SSPACE = DN20_SSPACE;
                     break;
                 case bodyType.DN100:
                     config.mechanical._LEN = DN100_LEN;
                     config.mechanical._DIA = DN100_DIA;
-                    config.ufoUL._SMARK = 1500;
-                    config.ufoUL._SSPACE = 1500;
+                    config.ufoUL._SMARK = DN100_SMARK;
+                    config.ufoUL._SSPACE = DN100_SSPACE;
                     break;
                 // The custom body gets fixed defaults here, and it is the only case where mark and
                 // space differ, 320 against 480.

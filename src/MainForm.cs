@@ -33,7 +33,7 @@ namespace drareria
 		private bool commStatus = false;
 		private bool configurationStatus = false;
 		private bool volFlowScaleChanged = false;
-		private bool[] kcurveValueChanged = new bool[3];
+		private bool[] kcurveValueChanged = new bool[MeterClass.MAX_NR_OF_KCURVES];
 		
 		private double _SOS_REF = 1483;
 		
@@ -47,8 +47,8 @@ namespace drareria
 		private GraphClass graphVol = new GraphClass(GraphClass.typeOfGraph.VolumeFlow);
 		private GraphClass graphAccVol = new GraphClass(GraphClass.typeOfGraph.AccVol);
 		
-		public TabPage[] tabPage = new TabPage[3];
-		public DataGridView[] dgvKcurve = new DataGridView[3];
+		public TabPage[] tabPage = new TabPage[MeterClass.MAX_NR_OF_KCURVES];
+		public DataGridView[] dgvKcurve = new DataGridView[MeterClass.MAX_NR_OF_KCURVES];
 		private int[] x = new int[2];
 		private int[] y = new int[2];
 		private int[] y2 = new int[2];
@@ -834,7 +834,7 @@ namespace drareria
 						uc_agc.SetVarning (stringToUC);
 						_currentUcIndex = 4;
 					}
-					if(directionAGC == 4 || directionAGC == 8){
+					if(directionAGC == rawdataClass.DATA_DIR_UP || directionAGC == rawdataClass.DATA_DIR_DOWN){
 						//Configure ASIC
 						MeterClass.configStatus agcStatus = flowMeterSettings.doAutoAGC(directionAGC);
 						if(agcStatus != MeterClass.configStatus.CONFIG_OK){
@@ -1554,10 +1554,10 @@ namespace drareria
 					MessageBox.Show("Choose direction for AGC");
 					return;
 				case 1:
-					agcStatus = flowMeterSettings.doAutoAGC(4);	//(FORWARD)
+					agcStatus = flowMeterSettings.doAutoAGC(rawdataClass.DATA_DIR_UP);	//(FORWARD)
 					break;
 				case 2:
-					agcStatus = flowMeterSettings.doAutoAGC(8);	//(REVERSE)
+					agcStatus = flowMeterSettings.doAutoAGC(rawdataClass.DATA_DIR_DOWN);	//(REVERSE)
 					break;
 			}
 			
@@ -2447,7 +2447,7 @@ namespace drareria
 
 			// Index 28 is the highest row allowed. Adding it switches off further additions, and
 			// deleting below 28 rows switches adding back on.
-			if (e.Row.Index == 28){
+			if (e.Row.Index == MeterClass.MAX_ROWS_IN_KCURVE){
 				dgvKcurve[tcKcurve.SelectedIndex - 1].AllowUserToAddRows = false;
 			} else {
 				// The new-row placeholder stays grey and the row just filled turns white, matching
@@ -2471,7 +2471,7 @@ namespace drareria
 			// columns and then its rows. Only a user's delete of a data row changes the curve.
 			if(e.RowIndex >= MeterClass.config.curve[Array.IndexOf(dgvKcurve, sender)].L || ((DataGridView)sender).ColumnCount == 0)
 				return;
-			if(dgvKcurve[tcKcurve.SelectedIndex-1].RowCount < 28){
+			if(dgvKcurve[tcKcurve.SelectedIndex-1].RowCount < MeterClass.MAX_ROWS_IN_KCURVE){
 				dgvKcurve[tcKcurve.SelectedIndex-1].AllowUserToAddRows = true;
 			}
 			MeterClass.config.curve[tcKcurve.SelectedIndex - 1].L--;

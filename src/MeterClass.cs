@@ -359,20 +359,20 @@ namespace drareria
         /// </summary>
         public MeterClass()
         {
-            System.Diagnostics.Debug.WriteLine("configurationClass: Constructor");
+            System.Diagnostics.Debug.WriteLine("MeterClass: Constructor");
 
-            config.curve = new curveType[3];
-            for (int i = 0; i < 3; i++)
+            config.curve = new curveType[MAX_NR_OF_KCURVES];
+            for (int i = 0; i < MAX_NR_OF_KCURVES; i++)
             {
-                config.curve[i].colV = new double[28];
-                config.curve[i].colK = new double[28];
+                config.curve[i].colV = new double[MAX_ROWS_IN_KCURVE];
+                config.curve[i].colK = new double[MAX_ROWS_IN_KCURVE];
             }
 
             // The checked casts throw OverflowException if a table ever had more than 65535
             // entries. That exception lands in the catch below and is only shown in a message box.
             try
             {
-                for (int testIndex = 0; testIndex < 3; testIndex++)
+                for (int testIndex = 0; testIndex < MAX_NR_OF_KCURVES; testIndex++)
                 {
                     ushort kcurveRowLength=3;
                     switch(testIndex)
@@ -391,7 +391,7 @@ namespace drareria
                     }
                     config.curve[testIndex].L = kcurveRowLength;
 
-                    for (int i = 0; i < 28; i++)
+                    for (int i = 0; i < MAX_ROWS_IN_KCURVE; i++)
                     {
                         double rawval;
                         double kval;
@@ -547,7 +547,7 @@ namespace drareria
 
             //kcurves
             MeterClass.curveType[] curves = (MeterClass.curveType[])config.curve.Clone();
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < MAX_NR_OF_KCURVES; i++)
             {
                 curves[i].colV = (double[])curves[i].colV.Clone();
                 curves[i].colK = (double[])curves[i].colK.Clone();
@@ -671,7 +671,7 @@ namespace drareria
                     
                     
                     //kcurves
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < MAX_NR_OF_KCURVES; i++)
                     {
                         XmlNodeList nl = doc.SelectSingleNode("Parameters/kcurves/kcurve" + i).ChildNodes;
                         System.Diagnostics.Debug.WriteLine("Antal noder: " + (nl.Count));
@@ -683,7 +683,7 @@ namespace drareria
                         curves[i].L = ushort.Parse(doc.SelectSingleNode("Parameters/kcurves/kcurve" + i + "/L").InnerText);
 
                         int m = checked((int)Math.Floor((nl.Count - 1) / 2.0));
-                        if (curves[i].L <= 28)
+                        if (curves[i].L <= MAX_ROWS_IN_KCURVE)
                         {
                             if (m < curves[i].L)
                             {
@@ -696,7 +696,7 @@ namespace drareria
                             }
                             // Rows from L upward are zeroed so the invariant that unused rows are
                             // 0.0 holds after loading.
-                            for (int j = curves[i].L; j < 28; j++)
+                            for (int j = curves[i].L; j < MAX_ROWS_IN_KCURVE; j++)
                             {
                                 curves[i].colV[j] = 0.0;
                                 curves[i].colK[j] = 0.0;
@@ -754,10 +754,10 @@ namespace drareria
                 measType = new_measType;
                 _DEBUGSTATE = new_debugstate;
 
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < MAX_NR_OF_KCURVES; i++)
                 {
                     config.curve[i].L = curves[i].L;
-                    for (int j = 0; j < 28; j++)
+                    for (int j = 0; j < MAX_ROWS_IN_KCURVE; j++)
                     {
                         config.curve[i].colV[j] = curves[i].colV[j];
                         config.curve[i].colK[j] = curves[i].colK[j];
@@ -875,20 +875,20 @@ namespace drareria
 
             //kcurves
             writer.WriteStartElement("kcurves");
-            for(int i=0;i<3;i++)
+            for(int i=0;i<MAX_NR_OF_KCURVES;i++)
             {
                 writer.WriteStartElement("kcurve"+i);
                 writer.WriteStartElement("L");
                 writer.WriteString(config.curve[i].L.ToString());
                 writer.WriteEndElement();
 
-                for (int j = 0; j < 28; j++)
+                for (int j = 0; j < MAX_ROWS_IN_KCURVE; j++)
                 {
                     writer.WriteStartElement("V" + j);
                     writer.WriteString(config.curve[i].colV[j].ToString());
                     writer.WriteEndElement();
                 }
-                for (int j = 0; j < 28; j++)
+                for (int j = 0; j < MAX_ROWS_IN_KCURVE; j++)
                 {
                     writer.WriteStartElement("K" + j);
                     writer.WriteString(config.curve[i].colK[j].ToString());
@@ -1537,11 +1537,11 @@ namespace drareria
 
             switch (direction)
             {
-                case 4: //direction up
+                case rawdataClass.DATA_DIR_UP: //direction up
                     configString = doAGCup;
                     break;
 
-                case 8: //direction down
+                case rawdataClass.DATA_DIR_DOWN: //direction down
                     configString = doAGCdown;
                     break;
 
@@ -2061,8 +2061,8 @@ namespace drareria
                         switch (msg[0])
                         {
                             case 0:     // raw only
-                            case 0x91:  // raw with filtered flow
-                            case 0x92:  // raw with flow
+                            case rawdataClass.DATA_TYPE_UFODATA:  // raw with filtered flow
+                            case rawdataClass.DATA_TYPE_RAWDATA:  // raw with flow
                                 rawdata.Value = msg;
 
                                 _CURRENTPACKAGE = rawdata.NR;
@@ -2550,7 +2550,7 @@ namespace drareria
 
             // Rows below rowNr shift up by one. The L < 28 guard keeps the i+1 and index-L reads
             // within the 28-row arrays.
-            if (config.curve[tabNr].L < 28)
+            if (config.curve[tabNr].L < MAX_ROWS_IN_KCURVE)
             {
 
                 for (int i = rowNr; i < config.curve[tabNr].L; i++)

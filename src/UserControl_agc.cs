@@ -49,9 +49,9 @@ namespace drareria
                 case 0:			// Have not chosen any direction. Will not perform AGC.
                     return 0;
                 case 1:			// Standard should be 4.
-                    return 4;
+                    return rawdataClass.DATA_DIR_UP;
                 case 2:			// Reverse should be 8.
-                    return 8;
+                    return rawdataClass.DATA_DIR_DOWN;
             }
             return 0;
         }
