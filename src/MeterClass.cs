@@ -368,28 +368,26 @@ namespace drareria
                 config.curve[i].colK = new double[MAX_ROWS_IN_KCURVE];
             }
 
-            // The checked casts throw OverflowException if a table ever had more than 65535
-            // entries. That exception lands in the catch below and is only shown in a message box.
             try
             {
-                for (int testIndex = 0; testIndex < MAX_NR_OF_KCURVES; testIndex++)
+                for (int curveNr = 0; curveNr < MAX_NR_OF_KCURVES; curveNr++)
                 {
                     ushort kcurveRowLength=3;
-                    switch(testIndex)
+                    switch(curveNr)
                     {
                         case 0:
-                            kcurveRowLength = checked((ushort)curve0_Revalues.Length);
+                            kcurveRowLength = (ushort)curve0_Revalues.Length;
                             break;
                         case 1:
-                            kcurveRowLength = checked((ushort)curve1_Tvalues.Length);
+                            kcurveRowLength = (ushort)curve1_Tvalues.Length;
                             break;
                         case 2:
-                            kcurveRowLength = checked((ushort)curve2_Vvalues.Length);
+                            kcurveRowLength = (ushort)curve2_Vvalues.Length;
                             break;                    
                         default:
                             break;
                     }
-                    config.curve[testIndex].L = kcurveRowLength;
+                    config.curve[curveNr].L = kcurveRowLength;
 
                     for (int i = 0; i < MAX_ROWS_IN_KCURVE; i++)
                     {
@@ -397,7 +395,7 @@ namespace drareria
                         double kval;
                         if (i < kcurveRowLength)
                         {
-                            switch (testIndex)
+                            switch (curveNr)
                             {
                                 case 0:
                                     rawval = curve0_Revalues[i];
@@ -417,13 +415,13 @@ namespace drareria
                                     break;
                             }
                             
-                            config.curve[testIndex].colK[i] = kval;
-                            config.curve[testIndex].colV[i] = rawval;
+                            config.curve[curveNr].colK[i] = kval;
+                            config.curve[curveNr].colV[i] = rawval;
                         }
                         else
                         {
-                            config.curve[testIndex].colV[i] = 0.0;
-                            config.curve[testIndex].colK[i] = 0.0;
+                            config.curve[curveNr].colV[i] = 0.0;
+                            config.curve[curveNr].colK[i] = 0.0;
                         }
                     }
                 }
@@ -682,7 +680,7 @@ namespace drareria
                         // than L or if L is above 28.
                         curves[i].L = ushort.Parse(doc.SelectSingleNode("Parameters/kcurves/kcurve" + i + "/L").InnerText);
 
-                        int m = checked((int)Math.Floor((nl.Count - 1) / 2.0));
+                        int m = (int)Math.Floor((nl.Count - 1) / 2.0);
                         if (curves[i].L <= MAX_ROWS_IN_KCURVE)
                         {
                             if (m < curves[i].L)
@@ -712,7 +710,7 @@ namespace drareria
                 catch (Exception exp)
                 {
                     System.Windows.Forms.MessageBox.Show("Could not read one or more of the values " +
-                        "in the config-file. Values not updated.\n Error mess: " + exp.Message.ToString(),
+                        "in the config-file. Values not updated.\n Error mess: " + exp.Message,
                         "Values not read", System.Windows.Forms.MessageBoxButtons.OK,
                          System.Windows.Forms.MessageBoxIcon.Hand);
 
@@ -1169,8 +1167,8 @@ namespace drareria
                 int i = 1;
                 foreach (string cstring in configString)
                 {
-                    pbProgress.Value = checked(50+5*i);
-                    i = checked(i + 1);
+                    pbProgress.Value = 50+5*i;
+                    i++;
 
                     
                     // Each register write repeats the menu handshake from ConfigAsic. After the
@@ -1794,8 +1792,7 @@ namespace drareria
 
                     Thread.Sleep(100);
                     
-                        string startStr = _startMeasString;
-                        serialPort1.Write(startStr);
+                        serialPort1.Write(_startMeasString);
                         serialPort1.BaseStream.Flush();
                         for (int i = 0; i < _startMeasString.Length; i++)
                         {
@@ -2147,9 +2144,7 @@ namespace drareria
                                 timeOutTimer.Stop();
                                 timeOutTimer.Start();
 
-                                MyDataReceivedEventArgs eventFire = new MyDataReceivedEventArgs();
-
-                                OnDataReceivedEvent(eventFire);
+                                OnDataReceivedEvent(new MyDataReceivedEventArgs());
 
                                 break;
 
@@ -2184,9 +2179,7 @@ namespace drareria
                                 timeOutTimer.Stop();
                                 timeOutTimer.Start();
 
-                                MyDataReceivedEventArgs eventFireVar = new MyDataReceivedEventArgs();
-
-                                OnDataReceivedEvent(eventFireVar);
+                                OnDataReceivedEvent(new MyDataReceivedEventArgs());
 
                                 break;
 
@@ -2480,7 +2473,7 @@ namespace drareria
             System.Diagnostics.Debug.WriteLine("TabNr: " + tabNr);
             System.Diagnostics.Debug.WriteLine("ColNr: " + colNr);
             System.Diagnostics.Debug.WriteLine("RowNr: " + rowNr);
-            if (rowNr >= config.curve[tabNr].L) config.curve[tabNr].L = checked((ushort)(rowNr + 1));
+            if (rowNr >= config.curve[tabNr].L) config.curve[tabNr].L = (ushort)(rowNr + 1);
             switch (colNr)
             {
                 case 0:
@@ -2523,13 +2516,13 @@ namespace drareria
                     if (allempty)
                     {
 
-                        config.curve[tabNr].L = checked((ushort)rowNr);
+                        config.curve[tabNr].L = (ushort)rowNr;
 
                         for (int rownr = rowNr; rownr >= 0; rownr--)
                         {
                             if (config.curve[tabNr].colV[rownr] == 0.0 && config.curve[tabNr].colK[rownr] == 0.0)
                             {
-                                config.curve[tabNr].L = checked((ushort)rownr);
+                                config.curve[tabNr].L = (ushort)rownr;
                             }
                             else
                             {
@@ -2698,7 +2691,7 @@ namespace drareria
         private double calculateVelocity(double dttup, double dttdown)
         {
             double flow = 0;
-            double dummy = 0;
+            double reynolds = 0;
 
             
 
@@ -2718,16 +2711,16 @@ namespace drareria
             // at the current temperature. kcurvechoice 0 corrects through curve 0 using this
             // number, and 1 corrects through curve 2 using velocity. Any other choice leaves flow
             // uncorrected and unscaled.
-            dummy = flow * config.mechanical._DIA / (getCurveValue(_TEMP, 1)); // reynolds nr (1)
+            reynolds = flow * config.mechanical._DIA / getCurveValue(_TEMP, 1); // reynolds nr (1)
 
             switch(velocityScaleIndex)
             {
                 case (int)velocityScale.mmPerS:
-                    if (kcurvechoice == 0) flow = 1000 * flow * getCurveValue(dummy, 0);
+                    if (kcurvechoice == 0) flow = 1000 * flow * getCurveValue(reynolds, 0);
                     if (kcurvechoice == 1) flow = 1000 * flow * getCurveValue(flow, 2);
                     break;
                 case (int)velocityScale.mPerS:
-                    if (kcurvechoice == 0) flow = flow * getCurveValue(dummy, 0);
+                    if (kcurvechoice == 0) flow = flow * getCurveValue(reynolds, 0);
                     if (kcurvechoice == 1) flow = flow * getCurveValue(flow, 2);
                     break;
             }
@@ -2748,26 +2741,26 @@ namespace drareria
             double vol = 0 ;
             // This is the pipe cross-section. With DIA = 0.010 m it is 7.854e-5 m², so 1 m/s gives
             // 7.854e-5 m³/s, or 4.71 l/min. vel_re must be in m/s.
-            double DividedByFactor = (config.mechanical._DIA / 2) * (config.mechanical._DIA / 2) * 3.141592653589793;
+            double area = (config.mechanical._DIA / 2) * (config.mechanical._DIA / 2) * Math.PI;
             switch(volumeFlowScaleIndex)
             {
                 case (int)volFlowScale.m3perS:
-                    vol = (DividedByFactor) * vel_re;
+                    vol = area * vel_re;
                     break;
                 case (int)volFlowScale.m3perMin:
-                    vol = (DividedByFactor) * vel_re * 60;
+                    vol = area * vel_re * 60;
                     break;
                 case (int)volFlowScale.m3perH:
-                    vol = (DividedByFactor) * vel_re * 3600;
+                    vol = area * vel_re * 3600;
                     break;
                 case (int)volFlowScale.lps:
-                    vol = (DividedByFactor) * vel_re * 1000.0;
+                    vol = area * vel_re * 1000.0;
                     break;
                 case (int)volFlowScale.lpm:
-                    vol = (DividedByFactor) * vel_re * 1000.0 * 60;
+                    vol = area * vel_re * 1000.0 * 60;
                     break;
                 case (int)volFlowScale.lph:
-                    vol = (DividedByFactor) * vel_re * 1000.0 * 3600;
+                    vol = area * vel_re * 1000.0 * 3600;
                     break;
             }
             return vol;
