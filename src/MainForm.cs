@@ -2574,8 +2574,7 @@ namespace drareria
 					velValues.RemoveAt(0);
 				}
 				foreach(double d in velValues){
-					double velocity = (double) d;
-					sumVel += velocity;
+					sumVel += d;
 				}
 
 				volValues.Add (flowMeterSettings.vol);
@@ -2583,8 +2582,7 @@ namespace drareria
 					volValues.RemoveAt(0);
 				}
 				foreach(double d in volValues){
-					double vol = (double) d;
-					sumVol += vol;
+					sumVol += d;
 				}
 
 				yVelRA[0] = yVelRA[1];

@@ -117,14 +117,14 @@ namespace drareria
             {
                 case 4:
                     this.lbMeasInstr.Text = message;
-                    this.lbNoOfPaths.Text = string.Empty; ;
+                    this.lbNoOfPaths.Text = string.Empty;
                     this.lbPath1.Text = string.Empty;
                     this.lbPath2.Text = string.Empty;
                     this.lbStart.Text = string.Empty;
                     break;
                 case 5:
                     this.lbMeasInstr.Text = message;
-                    this.lbNoOfPaths.Text = string.Empty; ;
+                    this.lbNoOfPaths.Text = string.Empty;
                     this.lbPath1.Text = string.Empty;
                     this.lbPath2.Text = string.Empty;
                     this.lbStart.Text = string.Empty;

@@ -14,7 +14,7 @@ namespace drareria
         System.ComponentModel.ComponentResourceManager resources;
 
         // delegate for event
-        EventHandler l;
+        EventHandler flowMeterSizeChanged;
 
         /// <summary>
         /// Both radio buttons sit in gbKcurve, so at most one is checked. rbKcurveRe starts
@@ -151,9 +151,9 @@ namespace drareria
         public event EventHandler FlowMeterSizeChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { l += value; }
+            add { flowMeterSizeChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { l -= value; }
+            remove { flowMeterSizeChanged -= value; }
         }
 
         /// <summary>
@@ -171,8 +171,8 @@ namespace drareria
                     cbbSelection.Items.Add("Do measurement type 3");
                     cbbSelection.SelectedIndex = 0;
                     // A null check guards the call, since the event has no default handler.
-                    if (l != null)
-                        l(new Object(), new EventArgs());
+                    if (flowMeterSizeChanged != null)
+                        flowMeterSizeChanged(new Object(), new EventArgs());
                     break;
                 case "D-Flow DN100 Flowmeter":
                     cbbSelection.Items.Clear();
@@ -180,8 +180,8 @@ namespace drareria
                     cbbSelection.Items.Add("Do measurement type 2");
                     cbbSelection.Items.Add("Do measurement type 3");
                     cbbSelection.SelectedIndex = 0;
-                    if (l != null)
-                        l(new Object(), new EventArgs());
+                    if (flowMeterSizeChanged != null)
+                        flowMeterSizeChanged(new Object(), new EventArgs());
                     break;
                 case "Custom size":
                     cbbSelection.Items.Clear();
