@@ -2377,7 +2377,7 @@ namespace drareria
 			if (colNo < 0)
 				return;
 			
-			Debug.WriteLine ("UserControl_step2: dgvKcurve_CellValueChanged");
+			Debug.WriteLine ("MainForm: dgvKcurve_CellValueChanged");
 			Debug.WriteLine ("tab " + tabNo);
 			Debug.WriteLine ("col " + colNo);
 			Debug.WriteLine ("row " + rowNo);
