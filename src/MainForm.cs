@@ -2407,11 +2407,12 @@ namespace drareria
 				if (colNo == 0) {
 					// When one column of a row is entered and the other is still empty, the other
 					// is set to 0 in both the grid and the curve, so each stored point always has
-					// a V and a K.
+					// a V and a K. The 0 is a double, like the values the grid is filled with: Mono
+					// parses a typed value into the type of the value the cell holds.
 					try {
 						dgvKcurve[tabNo-1].Rows[rowNo].Cells[1].Value.ToString();
 					} catch(System.NullReferenceException) {
-						dgvKcurve[tabNo-1].Rows[rowNo].Cells[1].Value = 0;
+						dgvKcurve[tabNo-1].Rows[rowNo].Cells[1].Value = 0.0;
 						flowMeterSettings.SetKurveValue (0.0, tabNo-1, 1, rowNo);
 					}
 					dgvKcurve[tabNo-1].Rows[rowNo].Cells[colNo].Value = val.ToString ();
@@ -2421,7 +2422,7 @@ namespace drareria
 					try {
 						dgvKcurve[tabNo-1].Rows[rowNo].Cells[0].Value.ToString();
 					} catch(System.NullReferenceException) {
-						dgvKcurve[tabNo-1].Rows[rowNo].Cells[0].Value = 0;
+						dgvKcurve[tabNo-1].Rows[rowNo].Cells[0].Value = 0.0;
 						flowMeterSettings.SetKurveValue (0.0, tabNo-1, 0, rowNo);
 					}
 					dgvKcurve[tabNo-1].Rows[rowNo].Cells[colNo].Value = val.ToString ();

@@ -67,6 +67,11 @@ namespace drareria.Tests
             Ui.Pump(200);
             Assert.Equal(8, MeterClass.config.curve[2].L);
             Assert.Equal(1.2, MeterClass.config.curve[2].colV[7]);
+            grid.CurrentCell = grid[1, 7];
+            grid.BeginEdit(false);
+            grid.EditingControl.Text = "1.5";
+            grid.EndEdit();
+            Assert.Equal(1.5, MeterClass.config.curve[2].colK[7]);
             Assert.Equal(new[] { 7, 12 }, MeterClass.config.curve.Take(2).Select(curve => (int)curve.L));
 
             grid[0, 1].Value = "5";
